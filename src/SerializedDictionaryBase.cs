@@ -244,16 +244,16 @@ namespace Rentetor.Tools
             if (listCount == 0) 
                 return true;
 
+            var seen = new HashSet<TKey>(Comparer);
             foreach (var kvp in _pairs)
             {
                 // A null key can never be in the dictionary, so its presence means out of sync.
                 if (kvp.Key is null)
                     return false;
                 
-                // Equal counts plus every list key found with an equal value proves sync; a
-                // duplicate key in the list must then leave some dictionary key uncovered, but
-                // that case returns true here, and only equal-count mismatches are caught.
-                if (!TryGetValue(kvp.Key, out var value))
+                // Equal counts plus every list key found once with an equal value proves sync; a
+                // key that stands twice in the list leaves some dictionary key uncovered.
+                if (!seen.Add(kvp.Key) || !TryGetValue(kvp.Key, out var value))
                     return false;
 
                 if (!value.SafeEquals(kvp.Value))

@@ -129,6 +129,15 @@ namespace Rentetor.Tools.Tests
         }
 
         [Fact]
+        public void ListWithAKeyTwice_IsNotInSync_SoLoadLogsItAndKeepsOnlyTheListsKeys()
+        {
+            var d = new Dict { ["a"] = 1, ["b"] = 2 };
+            d.Pairs.AddRange(new[] { P("a", 1), P("a", 1) });
+            Assert.Contains("key a at index 1", Errors(() => Load(d)));
+            Assert.Equal(new Dictionary<string, int> { ["a"] = 1 }, d);
+        }
+
+        [Fact]
         public void OnDeserialization_PushesTheDictionaryIntoADisagreeingList_ThenPullsItBack()
         {
             var d = new Dict { ["a"] = 1 };
