@@ -18,4 +18,13 @@ scores.Pairs.Clear();
 scores.Pairs.Add(new SPair<string, int> { Key = "carol", Value = 7 });
 scores.Pairs.Add(new SPair<string, int> { Key = "dave", Value = 2 });
 unity.OnAfterDeserialize();
-Console.WriteLine("Loaded dictionary: " + string.Join(", ", scores.Select(kvp => $"{kvp.Key}: {kvp.Value}")));
+Console.WriteLine("Loaded dictionary: " + Show(scores));
+
+// The inspector edits the pair list in place and requests a pull; the next save pulls the edit in.
+scores.Pairs[0] = new SPair<string, int> { Key = "carol", Value = 8 };
+scores.RequestPull();
+unity.OnBeforeSerialize();
+Console.WriteLine("Dictionary after an inspector edit and a save: " + Show(scores));
+
+static string Show(SerializedDictionaryBase<string, int, SPair<string, int>> dictionary) =>
+    string.Join(", ", dictionary.Select(kvp => $"{kvp.Key}: {kvp.Value}"));

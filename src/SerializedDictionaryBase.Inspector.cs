@@ -6,6 +6,12 @@ namespace Rentetor.Tools
     public abstract partial class SerializedDictionaryBase<TKey, TValue, TPair>
     {
         /// <summary>
+        /// Called by the inspector when the user edits the list of pairs: the next OnBeforeSerialize
+        /// pulls the list into the dictionary before it pushes.
+        /// </summary>
+        internal void RequestPull() => _requestPull = true;
+
+        /// <summary>
         /// Validates the list of pairs, in the form of Odin's ValidateInput: a list is invalid when a key
         /// is null or stands twice under the dictionary's comparer.
         /// </summary>

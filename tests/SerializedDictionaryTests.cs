@@ -138,6 +138,26 @@ namespace Rentetor.Tools.Tests
         }
 
         [Fact]
+        public void RequestedPull_TakesAValidEditIn_AndWaitsWhileTheEditIsInvalid()
+        {
+            var d = new Dict { ["a"] = 1 };
+            Save(d);
+            d.Pairs[0] = P("a", 2);
+            d.RequestPull();
+            Save(d);
+            Assert.Equal(2, d["a"]);
+
+            d.Pairs.Add(P("a", 3));
+            d.RequestPull();
+            Errors(() => Save(d));
+            Assert.Equal(new[] { ("a", 2), ("a", 3) }, Items(d.Pairs));
+
+            d.Pairs[1] = P("b", 3);
+            Save(d);
+            Assert.Equal(new Dictionary<string, int> { ["a"] = 2, ["b"] = 3 }, d);
+        }
+
+        [Fact]
         public void OnDeserialization_PushesTheDictionaryIntoADisagreeingList_ThenPullsItBack()
         {
             var d = new Dict { ["a"] = 1 };
