@@ -72,10 +72,7 @@ namespace Rentetor.Tools
         {
             // The new() constraint allows a default instance whose key and value are then set
             // through the Pair properties.
-            var pair = new TPair();
-            pair.Key = key;
-            pair.Value = value;
-            return pair;
+            return new TPair { Key = key, Value = value };
         }
     }
 
